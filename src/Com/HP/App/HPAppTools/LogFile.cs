@@ -131,7 +131,7 @@ namespace Com.HP.App.HPAppTools {
         }
 
         public string GetText () {
-            return ( null );
+            return ( File.ReadAllText( _logFile ) );
         }
 
         public void CleanUp () {
