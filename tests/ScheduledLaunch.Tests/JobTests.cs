@@ -1,0 +1,159 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using Com.HP.App.HPAppTools;
+using Com.HP.App.HPToolkit;
+using Xunit;
+
+namespace ScheduledLaunch.Tests
+{
+    /// <summary>
+    /// One test for each job of the program, run as its users run it.
+    /// </summary>
+    public class JobTests
+    {
+        private const string Key = "SOFTWARE\\ScheduledLaunchTests";
+
+        internal static ScheduledData State(string appId)
+        {
+            using (Stream stream = File.OpenRead(Driver.StateFile(appId)))
+            {
+                return (ScheduledData)new XmlSerializer(typeof(ScheduledData)).Deserialize(stream);
+            }
+        }
+
+        [Fact]
+        public void HelpShowsTheUsageBoxWithTheBuildsVersion()
+        {
+            string output = Driver.Run(null, "", "-h");
+
+            Assert.Contains("Version: " + typeof(MainProgram).Assembly.GetName().Version, Assert.Single(Driver.Forms(output)));
+            Assert.Contains("Incorrect or incomplete command line parameters", output);
+        }
+
+        [Fact]
+        public void AMissingManifestIsReportedAndEndsTheProgram()
+        {
+            File.Delete(Path.Combine(Driver.Folder, "Missing.xml"));
+
+            string output = Driver.Run(null, "", "-t", "-f", "Missing.xml");
+
+            Assert.Contains("Manifest file not found.", Assert.Single(Driver.Forms(output)));
+            Assert.Contains("Manifest failed to initialize.", output);
+        }
+
+        [Fact]
+        public void TestModeShowsTheReminderThenTheCancelDialogWithoutTheRegistry()
+        {
+            string manifest = Driver.Manifest("UiTestApp", "delayTimeDays=\"1\"");
+
+            string output = Driver.Run(null, "button_Cancel,radioButton_DontRemind,button_OK", "-t", "-f", manifest);
+
+            Assert.Collection(Driver.Forms(output),
+                main => Assert.Contains("FORM DialogMain: Scheduled Launch|", main),
+                cancel => Assert.Contains("FORM DialogCancel: Scheduled Launch|", cancel));
+            Assert.DoesNotContain("not found", output);
+        }
+
+        [Fact]
+        public void LaunchNowStartsTheApplicationAndRecordsIt()
+        {
+            string manifest = Driver.Manifest("LaunchNowApp", "delayTimeDays=\"1\"");
+            string registry = Driver.Registry(Key, "LaunchNowApp", Driver.Touch("LaunchNowApp"));
+
+            string output = Driver.Run(registry, "", "-r", Key, "-f", manifest, "-o", "launchNow");
+
+            Assert.Empty(Driver.Forms(output));
+            Assert.True(File.Exists(Driver.Launched("LaunchNowApp")));
+            Assert.NotEmpty(State("LaunchNowApp").LastLaunched);
+            Assert.True(State("LaunchNowApp").DontRemind);
+        }
+
+        [Fact]
+        public void RemindNowStartsTheApplicationOnOK()
+        {
+            string manifest = Driver.Manifest("RemindNowApp", "delayTimeDays=\"1\"");
+            string registry = Driver.Registry(Key, "RemindNowApp", Driver.Touch("RemindNowApp"));
+
+            string output = Driver.Run(registry, "button_OK", "-r", Key, "-f", manifest, "-o", "remindNow");
+
+            Assert.Contains("FORM DialogMain", Assert.Single(Driver.Forms(output)));
+            Assert.True(File.Exists(Driver.Launched("RemindNowApp")));
+        }
+
+        [Fact]
+        public void RemindLaterSavesTheLaunchTimeAndRemindsWhenItIsDue()
+        {
+            string manifest = Driver.Manifest("RemindLaterApp", "delayTimeDays=\"1\" delayTimeSeconds=\"2\" launchTimerInterval=\"1\"");
+            string registry = Driver.Registry(Key, "RemindLaterApp", Driver.Touch("RemindLaterApp"));
+            long earliest = long.Parse(DateTime.Now.AddSeconds(2).ToString("yyyyMMddHHmmss"));
+
+            string output = Driver.Run(registry, "button_OK", "-r", Key, "-f", manifest);
+
+            Assert.InRange(long.Parse(State("RemindLaterApp").LaunchTime), earliest, earliest + 5);
+            Assert.Contains("LaunchTime detected", output);
+            Assert.Contains("FORM DialogMain", Assert.Single(Driver.Forms(output)));
+            Assert.True(File.Exists(Driver.Launched("RemindLaterApp")));
+        }
+
+        [Fact]
+        public void RemindOnceEndsAfterOneReminderWhateverTheAnswer()
+        {
+            string manifest = Driver.Manifest("RemindOnceApp", "delayTimeDays=\"1\" delayTimeSeconds=\"1\" launchTimerInterval=\"1\"");
+            string registry = Driver.Registry(Key, "RemindOnceApp", Driver.Touch("RemindOnceApp"));
+
+            string output = Driver.Run(registry, "button_Cancel,button_OK", "-r", Key, "-f", manifest, "-o", "remindOnce");
+
+            Assert.Equal(2, Driver.Forms(output).Count);
+            Assert.Contains("continueReminding = True, _remindOnce = True", output);
+            Assert.False(File.Exists(Driver.Launched("RemindOnceApp")));
+        }
+
+        [Theory]
+        [InlineData("SOFTWARE\\Elsewhere", "MissingValueApp", "", "not found in Registry in either this exact location")]
+        [InlineData(Key, "OtherApp", "", "Application Registry key:  'MissingValueApp'")]
+        [InlineData(Key, "MissingValueApp", "ApplicationPath", "'ApplicationPath'")]
+        [InlineData(Key, "MissingValueApp", "ApplicationName", "'ApplicationName'")]
+        [InlineData(Key, "MissingValueApp", "file", "'/nowhere\\touch' does not exist")]
+        public void RegistryAndLaunchErrorsWarnAndLaunchNothing(string key, string appId, string missing, string warning)
+        {
+            string manifest = Driver.Manifest("MissingValueApp", "delayTimeDays=\"1\"");
+            string[] values = Driver.Touch("MissingValueApp");
+            values[1] = missing == "file" ? "/nowhere" : values[1];
+            int drop = Array.IndexOf(values, missing);
+            string registry = Driver.Registry(key, appId, drop < 0 ? values : values.Where((v, i) => i / 2 != drop / 2).ToArray());
+
+            string output = Driver.Run(registry, "", "-r", Key, "-f", manifest, "-o", "launchNow");
+
+            Assert.Contains(warning, Assert.Single(Driver.Forms(output)));
+            Assert.False(File.Exists(Driver.Launched("MissingValueApp")));
+        }
+
+        [Fact]
+        public void TheLogKeepsEveryLineAndGivesItsText()
+        {
+            LogFile log = new LogFile("ScheduledLaunchTests", "log");
+            log.Clear();
+
+            log.WriteLine("first message");
+            log.WriteLine("second {0}", "message");
+
+            Assert.Contains("first message", log.GetText());
+            Assert.Contains("second message", log.GetText());
+            log.CleanUp();
+            Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), "ScheduledLaunchTests.log")));
+        }
+
+        [Fact]
+        public void TheDialogStringsComeFromTheResourcesFileBesideTheExe()
+        {
+            new Log("ScheduledLaunchTests", "log");
+
+            StringFactory strings = new StringFactory("GlobalStrings", Driver.Folder.TrimEnd('/', '\\'));
+
+            Assert.Equal("&OK", strings.GetString("res_OK_hk"));
+            Assert.Equal("Key res_Nothing not found.", strings.GetString("res_Nothing"));
+        }
+    }
+}
