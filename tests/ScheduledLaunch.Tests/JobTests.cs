@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Resources;
 using System.Xml.Serialization;
 using Com.HP.App.HPAppTools;
 using Com.HP.App.HPToolkit;
@@ -87,11 +88,11 @@ namespace ScheduledLaunch.Tests
         {
             string manifest = Driver.Manifest("RemindLaterApp", "delayTimeDays=\"1\" delayTimeSeconds=\"2\" launchTimerInterval=\"1\"");
             string registry = Driver.Registry(Key, "RemindLaterApp", Driver.Touch("RemindLaterApp"));
-            long earliest = long.Parse(DateTime.Now.AddSeconds(2).ToString("yyyyMMddHHmmss"));
+            DateTime started = DateTime.Now;
 
             string output = Driver.Run(registry, "button_OK", "-r", Key, "-f", manifest);
 
-            Assert.InRange(long.Parse(State("RemindLaterApp").LaunchTime), earliest, earliest + 5);
+            Assert.InRange((DateTime.ParseExact(State("RemindLaterApp").LaunchTime, "yyyyMMddHHmmss", null) - started).TotalSeconds, 1, 8);
             Assert.Contains("LaunchTime detected", output);
             Assert.Contains("FORM DialogMain", Assert.Single(Driver.Forms(output)));
             Assert.True(File.Exists(Driver.Launched("RemindLaterApp")));
@@ -149,11 +150,19 @@ namespace ScheduledLaunch.Tests
         public void TheDialogStringsComeFromTheResourcesFileBesideTheExe()
         {
             new Log("ScheduledLaunchTests", "log");
+            string folder = Path.Combine(Path.GetTempPath(), "sl-strings");
+            Directory.CreateDirectory(folder);
+            using (ResourceWriter writer = new ResourceWriter(Path.Combine(folder, "Placeholders.resources")))
+            {
+                writer.AddResource("res_Run", "Start $ now, or $ later");
+            }
 
             StringFactory strings = new StringFactory("GlobalStrings", Driver.Folder.TrimEnd('/', '\\'));
+            StringFactory placeholders = new StringFactory("Placeholders", folder);
 
             Assert.Equal("&OK", strings.GetString("res_OK_hk"));
             Assert.Equal("Key res_Nothing not found.", strings.GetString("res_Nothing"));
+            Assert.Equal("Start ExampleApp now, or $ later", placeholders.GetString("res_Run", "ExampleApp"));
         }
     }
 }
