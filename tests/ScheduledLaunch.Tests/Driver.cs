@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Serialization;
 using ScheduledLaunch;
 using Xunit;
 
@@ -83,6 +84,8 @@ namespace ScheduledLaunch.Tests
 
         public static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory;
 
+        public const string Key = "SOFTWARE\\ScheduledLaunchTests";
+
         /// <summary>
         /// Runs the program with registry as MONO_REGISTRY_PATH (none when null) and returns what
         /// it wrote: its log lines and the forms that it opened.
@@ -152,6 +155,14 @@ namespace ScheduledLaunch.Tests
         public static string StateFile(string appId)
         {
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "HP", "ScheduledLaunch", appId + ".xml");
+        }
+
+        public static ScheduledData State(string appId)
+        {
+            using (Stream stream = File.OpenRead(StateFile(appId)))
+            {
+                return (ScheduledData)new XmlSerializer(typeof(ScheduledData)).Deserialize(stream);
+            }
         }
 
         public static List<string> Forms(string output)

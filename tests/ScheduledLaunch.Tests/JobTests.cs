@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Resources;
-using System.Xml.Serialization;
 using Com.HP.App.HPAppTools;
 using Com.HP.App.HPToolkit;
 using Xunit;
@@ -14,16 +13,6 @@ namespace ScheduledLaunch.Tests
     /// </summary>
     public class JobTests
     {
-        private const string Key = "SOFTWARE\\ScheduledLaunchTests";
-
-        internal static ScheduledData State(string appId)
-        {
-            using (Stream stream = File.OpenRead(Driver.StateFile(appId)))
-            {
-                return (ScheduledData)new XmlSerializer(typeof(ScheduledData)).Deserialize(stream);
-            }
-        }
-
         [Fact]
         public void HelpShowsTheUsageBoxWithTheBuildsVersion()
         {
@@ -61,23 +50,23 @@ namespace ScheduledLaunch.Tests
         public void LaunchNowStartsTheApplicationAndRecordsIt()
         {
             string manifest = Driver.Manifest("LaunchNowApp", "delayTimeDays=\"1\"");
-            string registry = Driver.Registry(Key, "LaunchNowApp", Driver.Touch("LaunchNowApp"));
+            string registry = Driver.Registry(Driver.Key, "LaunchNowApp", Driver.Touch("LaunchNowApp"));
 
-            string output = Driver.Run(registry, "", "-r", Key, "-f", manifest, "-o", "launchNow");
+            string output = Driver.Run(registry, "", "-r", Driver.Key, "-f", manifest, "-o", "launchNow");
 
             Assert.Empty(Driver.Forms(output));
             Assert.True(File.Exists(Driver.Launched("LaunchNowApp")));
-            Assert.NotEmpty(State("LaunchNowApp").LastLaunched);
-            Assert.True(State("LaunchNowApp").DontRemind);
+            Assert.NotEmpty(Driver.State("LaunchNowApp").LastLaunched);
+            Assert.True(Driver.State("LaunchNowApp").DontRemind);
         }
 
         [Fact]
         public void RemindNowStartsTheApplicationOnOK()
         {
             string manifest = Driver.Manifest("RemindNowApp", "delayTimeDays=\"1\"");
-            string registry = Driver.Registry(Key, "RemindNowApp", Driver.Touch("RemindNowApp"));
+            string registry = Driver.Registry(Driver.Key, "RemindNowApp", Driver.Touch("RemindNowApp"));
 
-            string output = Driver.Run(registry, "button_OK", "-r", Key, "-f", manifest, "-o", "remindNow");
+            string output = Driver.Run(registry, "button_OK", "-r", Driver.Key, "-f", manifest, "-o", "remindNow");
 
             Assert.Contains("FORM DialogMain", Assert.Single(Driver.Forms(output)));
             Assert.True(File.Exists(Driver.Launched("RemindNowApp")));
@@ -87,12 +76,12 @@ namespace ScheduledLaunch.Tests
         public void RemindLaterSavesTheLaunchTimeAndRemindsWhenItIsDue()
         {
             string manifest = Driver.Manifest("RemindLaterApp", "delayTimeDays=\"1\" delayTimeSeconds=\"2\" launchTimerInterval=\"1\"");
-            string registry = Driver.Registry(Key, "RemindLaterApp", Driver.Touch("RemindLaterApp"));
+            string registry = Driver.Registry(Driver.Key, "RemindLaterApp", Driver.Touch("RemindLaterApp"));
             DateTime started = DateTime.Now;
 
-            string output = Driver.Run(registry, "button_OK", "-r", Key, "-f", manifest);
+            string output = Driver.Run(registry, "button_OK", "-r", Driver.Key, "-f", manifest);
 
-            Assert.InRange((DateTime.ParseExact(State("RemindLaterApp").LaunchTime, "yyyyMMddHHmmss", null) - started).TotalSeconds, 1, 8);
+            Assert.InRange((DateTime.ParseExact(Driver.State("RemindLaterApp").LaunchTime, "yyyyMMddHHmmss", null) - started).TotalSeconds, 1, 8);
             Assert.Contains("LaunchTime detected", output);
             Assert.Contains("FORM DialogMain", Assert.Single(Driver.Forms(output)));
             Assert.True(File.Exists(Driver.Launched("RemindLaterApp")));
@@ -102,9 +91,9 @@ namespace ScheduledLaunch.Tests
         public void RemindOnceEndsAfterOneReminderWhateverTheAnswer()
         {
             string manifest = Driver.Manifest("RemindOnceApp", "delayTimeDays=\"1\" delayTimeSeconds=\"1\" launchTimerInterval=\"1\"");
-            string registry = Driver.Registry(Key, "RemindOnceApp", Driver.Touch("RemindOnceApp"));
+            string registry = Driver.Registry(Driver.Key, "RemindOnceApp", Driver.Touch("RemindOnceApp"));
 
-            string output = Driver.Run(registry, "button_Cancel,button_OK", "-r", Key, "-f", manifest, "-o", "remindOnce");
+            string output = Driver.Run(registry, "button_Cancel,button_OK", "-r", Driver.Key, "-f", manifest, "-o", "remindOnce");
 
             Assert.Equal(2, Driver.Forms(output).Count);
             Assert.Contains("continueReminding = True, _remindOnce = True", output);
@@ -113,10 +102,10 @@ namespace ScheduledLaunch.Tests
 
         [Theory]
         [InlineData("SOFTWARE\\Elsewhere", "MissingValueApp", "", "not found in Registry in either this exact location")]
-        [InlineData(Key, "OtherApp", "", "Application Registry key:  'MissingValueApp'")]
-        [InlineData(Key, "MissingValueApp", "ApplicationPath", "'ApplicationPath'")]
-        [InlineData(Key, "MissingValueApp", "ApplicationName", "'ApplicationName'")]
-        [InlineData(Key, "MissingValueApp", "file", "'/nowhere\\touch' does not exist")]
+        [InlineData(Driver.Key, "OtherApp", "", "Application Registry key:  'MissingValueApp'")]
+        [InlineData(Driver.Key, "MissingValueApp", "ApplicationPath", "'ApplicationPath'")]
+        [InlineData(Driver.Key, "MissingValueApp", "ApplicationName", "'ApplicationName'")]
+        [InlineData(Driver.Key, "MissingValueApp", "file", "'/nowhere\\touch' does not exist")]
         public void RegistryAndLaunchErrorsWarnAndLaunchNothing(string key, string appId, string missing, string warning)
         {
             string manifest = Driver.Manifest("MissingValueApp", "delayTimeDays=\"1\"");
@@ -125,7 +114,7 @@ namespace ScheduledLaunch.Tests
             int drop = Array.IndexOf(values, missing);
             string registry = Driver.Registry(key, appId, drop < 0 ? values : values.Where((v, i) => i / 2 != drop / 2).ToArray());
 
-            string output = Driver.Run(registry, "", "-r", Key, "-f", manifest, "-o", "launchNow");
+            string output = Driver.Run(registry, "", "-r", Driver.Key, "-f", manifest, "-o", "launchNow");
 
             Assert.Contains(warning, Assert.Single(Driver.Forms(output)));
             Assert.False(File.Exists(Driver.Launched("MissingValueApp")));

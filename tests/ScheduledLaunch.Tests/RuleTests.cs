@@ -13,8 +13,6 @@ namespace ScheduledLaunch.Tests
     /// </summary>
     public class RuleTests
     {
-        private const string Key = "SOFTWARE\\ScheduledLaunchTests";
-
         public RuleTests()
         {
             new Log("ScheduledLaunchTests", "log");
@@ -35,11 +33,11 @@ namespace ScheduledLaunch.Tests
         }
 
         [Theory]
-        [InlineData(true, "-r", Key, "-f", "App.xml")]
-        [InlineData(false, "-r", Key, "-f", "App.xml", "-?")]
+        [InlineData(true, "-r", Driver.Key, "-f", "App.xml")]
+        [InlineData(false, "-r", Driver.Key, "-f", "App.xml", "-?")]
         [InlineData(false, "-f", "App.xml", "-o", "remindNow")]
         [InlineData(true, "-T", "-F", "App.xml", "-o", "unknown")]
-        [InlineData(false, "-r", Key, "-f", "App.xml", "-o", "unknown")]
+        [InlineData(false, "-r", Driver.Key, "-f", "App.xml", "-o", "unknown")]
         [InlineData(false, "-t")]
         public void CommandLineChecks(bool valid, params string[] args)
         {
@@ -73,7 +71,7 @@ namespace ScheduledLaunch.Tests
             string manifest = Driver.Manifest("Wow64App", "delayTimeDays=\"1\"");
             string registry = Driver.Registry("SOFTWARE\\Wow6432Node\\ScheduledLaunchTests", "Wow64App", Driver.Touch("Wow64App"));
 
-            string output = Driver.Run(registry, "", "-r", Key, "-f", manifest, "-o", "launchNow");
+            string output = Driver.Run(registry, "", "-r", Driver.Key, "-f", manifest, "-o", "launchNow");
 
             Assert.Empty(Driver.Forms(output));
             Assert.True(File.Exists(Driver.Launched("Wow64App")));
@@ -92,13 +90,13 @@ namespace ScheduledLaunch.Tests
         public void ASavedLaunchTimeIsKeptAcrossRuns()
         {
             string manifest = Driver.Manifest("KeptTimeApp", "delayTimeDays=\"1\" delayTimeSeconds=\"20\" launchTimerInterval=\"1\"");
-            string registry = Driver.Registry(Key, "KeptTimeApp", Driver.Touch("KeptTimeApp"));
+            string registry = Driver.Registry(Driver.Key, "KeptTimeApp", Driver.Touch("KeptTimeApp"));
             Directory.CreateDirectory(Path.GetDirectoryName(Driver.StateFile("KeptTimeApp")));
             SaveState("KeptTimeApp", "20000101000000", "", false);
 
-            Driver.Run(registry, "button_OK", "-r", Key, "-f", manifest);
+            Driver.Run(registry, "button_OK", "-r", Driver.Key, "-f", manifest);
 
-            Assert.Equal("20000101000000", JobTests.State("KeptTimeApp").LaunchTime);
+            Assert.Equal("20000101000000", Driver.State("KeptTimeApp").LaunchTime);
             Assert.True(File.Exists(Driver.Launched("KeptTimeApp")));
         }
 
@@ -108,14 +106,14 @@ namespace ScheduledLaunch.Tests
         public void ARecordedLaunchOrDontRemindEndsRemindLaterAtOnce(string lastLaunched, bool dontRemind)
         {
             string manifest = Driver.Manifest("EndedApp", "delayTimeDays=\"1\" delayTimeSeconds=\"1\" launchTimerInterval=\"1\"");
-            string registry = Driver.Registry(Key, "EndedApp", Driver.Touch("EndedApp"));
+            string registry = Driver.Registry(Driver.Key, "EndedApp", Driver.Touch("EndedApp"));
             Directory.CreateDirectory(Path.GetDirectoryName(Driver.StateFile("EndedApp")));
             SaveState("EndedApp", "", lastLaunched, dontRemind);
 
-            string output = Driver.Run(registry, "", "-r", Key, "-f", manifest);
+            string output = Driver.Run(registry, "", "-r", Driver.Key, "-f", manifest);
 
             Assert.Empty(Driver.Forms(output));
-            Assert.Equal("", JobTests.State("EndedApp").LaunchTime);
+            Assert.Equal("", Driver.State("EndedApp").LaunchTime);
             Assert.False(File.Exists(Driver.Launched("EndedApp")));
         }
 
@@ -144,13 +142,13 @@ namespace ScheduledLaunch.Tests
         public void CancellingRemindNowSavesDontRemindOrWaitsForTheNextReminder(string answers, int forms, bool launched)
         {
             string manifest = Driver.Manifest("CancelledApp", "delayTimeDays=\"1\" delayTimeSeconds=\"1\" launchTimerInterval=\"1\"");
-            string registry = Driver.Registry(Key, "CancelledApp", Driver.Touch("CancelledApp"));
+            string registry = Driver.Registry(Driver.Key, "CancelledApp", Driver.Touch("CancelledApp"));
 
-            string output = Driver.Run(registry, answers, "-r", Key, "-f", manifest, "-o", "remindNow");
+            string output = Driver.Run(registry, answers, "-r", Driver.Key, "-f", manifest, "-o", "remindNow");
 
             Assert.Equal(forms, Driver.Forms(output).Count);
             Assert.Equal(launched, File.Exists(Driver.Launched("CancelledApp")));
-            Assert.True(JobTests.State("CancelledApp").DontRemind);
+            Assert.True(Driver.State("CancelledApp").DontRemind);
         }
 
         [Fact]
