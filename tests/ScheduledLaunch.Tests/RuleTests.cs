@@ -21,7 +21,7 @@ namespace ScheduledLaunch.Tests
         [Fact]
         public void ArgumentsTakeEverySwitchFormAndKeepTheFirstValue()
         {
-            Arguments args = new Arguments(new[] { "-a", "one", "--b=two", "/c:\"three\"", "-d", "-A", "again", "-e", "'quoted'", "-f" });
+            Arguments args = new Arguments(new[] { "-a", "one", "--b=two", "/c:\"three\"", "-d", "-A", "again", "-e", "'quoted'", "-g", "C:\\dir\\App.xml", "-f" });
 
             Assert.Equal("one", args["a"]);
             Assert.Equal("two", args["b"]);
@@ -29,7 +29,8 @@ namespace ScheduledLaunch.Tests
             Assert.Equal("true", args["d"]);
             Assert.Equal("quoted", args["e"]);
             Assert.Equal("true", args["f"]);
-            Assert.Null(args["g"]);
+            Assert.Equal("C:\\dir\\App.xml", args["g"]);
+            Assert.Null(args["h"]);
         }
 
         [Theory]

@@ -20,8 +20,9 @@ namespace CommandLine.Utility
         { 
             Parameters = new StringDictionary(); 
             // Splits at most into three parts: a leading -, -- or / marks a switch; the first = or
-            // : after it separates an inline value.
-            Regex Spliter = new Regex(@"^-{1,2}|^/|=|:", 
+            // : after it separates an inline value. A token with no switch mark is never split, so
+            // a value such as C:\dir or http://host stays whole.
+            Regex Spliter = new Regex(@"^-{1,2}|^/|(?<=^(?:-{1,2}|/)[^=:]*)[=:]", 
                 RegexOptions.IgnoreCase|RegexOptions.Compiled); 
 
             // Strips one optional quote at each end, e.g. '"abc"' becomes 'abc'.
