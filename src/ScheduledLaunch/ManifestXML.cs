@@ -58,6 +58,8 @@ namespace ScheduledLaunch
 					    // during parsing.
 					    xtr.XmlResolver = null;
 		
+					    // Disposing the reader closes the manifest file on a break or an exception too.
+					    using (xtr)
 					    while (xtr.Read())
 					    {
 						    // Process node if it is the start of an element in the form:

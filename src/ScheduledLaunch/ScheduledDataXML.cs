@@ -34,7 +34,9 @@ namespace ScheduledLaunch
             _dataFileName = commonApplicationData.ToString() + "\\" + applicationID + ".xml";
 			if (File.Exists (_dataFileName)) {
 				InitDataFromFile ();
-			} else {
+			}
+			// A file that can't be read is replaced, as a missing one is created.
+			if (_scheduledData == null) {
 				_scheduledData = new ScheduledData ();
 				_scheduledData.LaunchTime = "";
 				_scheduledData.LastLaunched = "";
@@ -92,10 +94,11 @@ namespace ScheduledLaunch
 			try {
 				Log.WriteLine("ScheduledDataXML.SaveDataToFile(): Saving data to " + _dataFileName + ".");
 				// FileShare.ReadWrite lets other instances keep reading while this one writes.
-				FileStream fileStream = new FileStream(_dataFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-				XmlSerializer xmlSerializer = new XmlSerializer(typeof(ScheduledData));
-				xmlSerializer.Serialize(fileStream, _scheduledData);
-				fileStream.Close();
+				using (FileStream fileStream = new FileStream(_dataFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite)) {
+					XmlSerializer xmlSerializer = new XmlSerializer(typeof(ScheduledData));
+					xmlSerializer.Serialize(fileStream, _scheduledData);
+					fileStream.Close();
+				}
 				Log.WriteLine("ScheduledDataXML.SaveDataToFile(): Done with Serialize to " + _dataFileName + ".  fileStream closed.");
 			}
 			catch(UnauthorizedAccessException e) {
@@ -107,14 +110,16 @@ namespace ScheduledLaunch
 		}	// SaveDataToFile()
 
 		/// <summary>
-		/// On any failure _scheduledData is left unchanged; at construction time it stays null.
+		/// On any failure _scheduledData is left unchanged; at construction time it stays null, and
+		/// the constructor then starts afresh.
 		/// </summary>
 		private void InitDataFromFile() {
 			try {
-				Stream xmlStream = new FileStream(_dataFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-				XmlSerializer deserializer = new XmlSerializer(typeof(ScheduledData));
-				_scheduledData = (ScheduledData)(deserializer.Deserialize(xmlStream));
-				xmlStream.Close();
+				using (Stream xmlStream = new FileStream(_dataFileName, FileMode.Open, FileAccess.Read, FileShare.Read)) {
+					XmlSerializer deserializer = new XmlSerializer(typeof(ScheduledData));
+					_scheduledData = (ScheduledData)(deserializer.Deserialize(xmlStream));
+					xmlStream.Close();
+				}
 			}
 			catch(Exception e) {
 				Log.WriteLine("ScheduleData.InitDataFromFile():  Exception - " + e.Message);

@@ -168,6 +168,7 @@ namespace ScheduledLaunch
                 // an error scenario and abort processing.
                 if (null != regKey)
                 {
+                    regKey.Close();
                     // The application's values live in a subkey named by the application ID under
                     // the working key.
                     _appRegKeyName = registryKey + "\\" + _applicationID;
@@ -217,6 +218,7 @@ namespace ScheduledLaunch
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
                         }
+                        rK.Close();
                     }
                     else
                     {
@@ -268,8 +270,8 @@ namespace ScheduledLaunch
                 {
 
                     StringBuilder sb = new StringBuilder(registryKeyLw);
-                    // Every occurrence of "software" is replaced, not only the first.
-                    sb.Replace("software", "SOFTWARE\\Wow6432Node");
+                    // Only the first "software", the top-level key, is replaced.
+                    sb.Replace("software", "SOFTWARE\\Wow6432Node", registryKeyLw.IndexOf("software"), "software".Length);
                     registryKeyWow64 = sb.ToString();
 
                     Log.WriteLine("GetWOW64BitRegistryKey: returning modified registryKey: " + registryKeyWow64);
@@ -402,7 +404,9 @@ namespace ScheduledLaunch
                                 break;
                         }
                     }
+                    cancelResults.Dispose();
                 }
+                theResults.Dispose();
             }
             else
             {
@@ -489,8 +493,7 @@ namespace ScheduledLaunch
         {
             string applicationPath = _applicatonPath + @"\" + _applicationName;
 
-            // A missing file only warns the user; the code below still records a launch and turns
-            // off reminders.
+            // A missing file only warns the user; no launch is recorded and reminders stay on.
             if (File.Exists(applicationPath))
             {
                 if (_applicationParams.Equals(string.Empty))
@@ -511,6 +514,7 @@ namespace ScheduledLaunch
                     MainProgram._applicationName + ".exe",
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Warning);
+                return;
             }
 
             DateTime theTime = DateTime.Now;

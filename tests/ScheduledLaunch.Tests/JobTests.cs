@@ -46,10 +46,17 @@ namespace ScheduledLaunch.Tests
             Assert.DoesNotContain("not found", output);
         }
 
-        [Fact]
-        public void LaunchNowStartsTheApplicationAndRecordsIt()
+        [Theory]
+        [InlineData(null)]
+        [InlineData("not a state file")]
+        public void LaunchNowStartsTheApplicationAndRecordsIt(string oldState)
         {
             string manifest = Driver.Manifest("LaunchNowApp", "delayTimeDays=\"1\"");
+            if (oldState != null)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Driver.StateFile("LaunchNowApp")));
+                File.WriteAllText(Driver.StateFile("LaunchNowApp"), oldState);
+            }
             string registry = Driver.Registry(Driver.Key, "LaunchNowApp", Driver.Touch("LaunchNowApp"));
 
             string output = Driver.Run(registry, "", "-r", Driver.Key, "-f", manifest, "-o", "launchNow");
