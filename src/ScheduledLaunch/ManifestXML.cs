@@ -19,15 +19,15 @@ namespace ScheduledLaunch
         
         //  Delay time in days is total number of days
         //  before initial notification or reminder is given
-        private static long _delayTimeDays = (long)0;
+        private static long _delayTimeDays = 0;
         /// <summary>
-        /// Added delay in seconds on top of the day delay; 0 when the attribute is absent.
+        /// Delay in seconds; when nonzero it replaces the day delay. 0 when the attribute is absent.
         /// </summary>
-        private static long _delayTimeSeconds = (long)0;
+        private static long _delayTimeSeconds = 0;
         
         //  Launch timer interval determines period of time
         //  that will elapse between checks for scheduled task
-        private static int _launchTimerInterval = (int)0;
+        private static int _launchTimerInterval = 0;
 
         //  Name of resource file used in application
         private static String _resources = null;
