@@ -340,12 +340,12 @@ namespace ScheduledLaunch
             // always shows.
             if (false == dontRemind)
             {
-                DialogMain theResults = new DialogMain(_resources);
+                DialogMain mainDialog = new DialogMain(_resources);
 
                 Log.WriteLine("Showing the main dialog.");
-                theResults.ShowDialog();
+                mainDialog.ShowDialog();
 
-                if (theResults.DialogResult == DialogResult.OK)
+                if (mainDialog.DialogResult == DialogResult.OK)
                 {
                     Log.WriteLine("User Clicked OK on the main dialog.");
                     LaunchTheApp();
@@ -362,14 +362,14 @@ namespace ScheduledLaunch
                     // Closing the Cancel dialog without OK applies the default, a one-day
                     // postponement.
                     CancelOptions theSelection = defaultSelection;
-                    DialogCancel cancelResults = new DialogCancel(theSelection, _resources);
+                    DialogCancel cancelDialog = new DialogCancel(theSelection, _resources);
 
                     Log.WriteLine("Showing the Cancel dialog.");
-                    cancelResults.ShowDialog();
-                    if (cancelResults.DialogResult == DialogResult.OK)
+                    cancelDialog.ShowDialog();
+                    if (cancelDialog.DialogResult == DialogResult.OK)
                     {
                         Log.WriteLine("User Clicked OK on the Cancel dialog.");
-                        theSelection = cancelResults.cancelSelection;
+                        theSelection = cancelDialog.cancelSelection;
                         switch (theSelection)
                         {
                             case CancelOptions.day:
@@ -404,9 +404,9 @@ namespace ScheduledLaunch
                                 break;
                         }
                     }
-                    cancelResults.Dispose();
+                    cancelDialog.Dispose();
                 }
-                theResults.Dispose();
+                mainDialog.Dispose();
             }
             else
             {
@@ -536,7 +536,6 @@ namespace ScheduledLaunch
         {
             StringBuilder theTimeBuilder = new StringBuilder();
   
-            int year = theTime.Year;
             int month = theTime.Month;
             int day = theTime.Day;
             int hour = theTime.Hour;
@@ -636,8 +635,7 @@ namespace ScheduledLaunch
                     // Memory is trimmed on each pass because the process may sleep here for days.
                     RefreshMemory();
 
-                    DateTime theCurrentTime = new System.DateTime();
-                    theCurrentTime = System.DateTime.Now;
+                    DateTime theCurrentTime = DateTime.Now;
                     string comparisonTimeString = ConvertDateTimeToString(theCurrentTime);
                     long comparisonTime = long.Parse(comparisonTimeString);
 
@@ -758,8 +756,8 @@ namespace ScheduledLaunch
                 {
                     // Passing -1 for both sizes asks Windows to trim the working set of this
                     // process.
-                    int retcode = SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);  
-                    long totalMemory =  System.GC.GetTotalMemory(true);
+                    SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
+                    System.GC.GetTotalMemory(true);
                 }
             }
             catch (Exception ex) // fail silently, but log error msg in log file.
