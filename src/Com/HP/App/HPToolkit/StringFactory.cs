@@ -1,4 +1,3 @@
-using System.Text;
 using System.Resources;
 using System.IO;
 using System.Globalization;
@@ -32,17 +31,17 @@ namespace Com.HP.App.HPToolkit
             // CurrentUICulture.Name holds a single name, so the comma and quality splitting below
             // sees one entry.
             string localeString = CultureInfo.CurrentUICulture.Name;
-            CultureInfo localeArray = RetrievePreferredCulture(localeString);
+            CultureInfo preferredCulture = RetrievePreferredCulture(localeString);
 
             if (propertiesFilename == null)
             {
-                propertiesFilename = new StringBuilder("GlobalStrings.properties").ToString();
+                propertiesFilename = "GlobalStrings.properties";
             }
 
-            if (localeArray == null)
+            if (preferredCulture == null)
             {
                 // Falls back to en-US when no culture was found.
-                localeArray = new CultureInfo("en-US");
+                preferredCulture = new CultureInfo("en-US");
             }
 
             _propertiesFilename = propertiesPath + "\\" + propertiesFilename;
@@ -51,7 +50,7 @@ namespace Com.HP.App.HPToolkit
             {
                 // Rebuilds a language-region culture; if the region cannot be found, it falls back
                 // to en-US.
-                _locale = new CultureInfo(localeArray.TwoLetterISOLanguageName + "-" + new RegionInfo(localeArray.LCID).TwoLetterISORegionName);
+                _locale = new CultureInfo(preferredCulture.TwoLetterISOLanguageName + "-" + new RegionInfo(preferredCulture.LCID).TwoLetterISORegionName);
             }
             catch (System.Exception e)
             {
@@ -62,10 +61,10 @@ namespace Com.HP.App.HPToolkit
 
             // The zh-CHT and zh-CHS names are kept as they are, and Country then reports "tw" or
             // "cn" instead of a region lookup.
-            if (localeArray.Name.Equals("zh-CHT") || localeArray.Name.Equals("zh-CHS"))
+            if (preferredCulture.Name.Equals("zh-CHT") || preferredCulture.Name.Equals("zh-CHS"))
             {
-                _locale = localeArray;
-                if (localeArray.Name.EndsWith("CHT"))
+                _locale = preferredCulture;
+                if (preferredCulture.Name.EndsWith("CHT"))
                 { // TW
                 _specialCaseCountry = "tw";
                 }
@@ -130,18 +129,18 @@ namespace Com.HP.App.HPToolkit
         protected CultureInfo RetrievePreferredCulture(string locales)
         {
             string[] localeArray = locales.Split(',');
-            CultureInfo _preferredLocale = null;
+            CultureInfo preferredLocale = null;
 
             int n = 0;
             // Loops until a culture is found; if no entry gives one, the index runs past the end
             // and throws.
-            while (_preferredLocale == null)
+            while (preferredLocale == null)
             {
-                _preferredLocale = RetrieveCulture(localeArray[n]);
+                preferredLocale = RetrieveCulture(localeArray[n]);
                 n++;
             }
 
-            return _preferredLocale;
+            return preferredLocale;
         }
 
         protected CultureInfo RetrieveCulture(string locale)
@@ -224,16 +223,13 @@ namespace Com.HP.App.HPToolkit
             string temp = null;
             try
             {
-                if (temp == null)
-                {
-                    temp = this._res.GetString(element, this._locale);
-                }
+                temp = this._res.GetString(element, this._locale);
 
                 if (temp == null)
                 {
                     // A missing key returns a marker text instead of null, so callers can always
                     // use the result.
-                    return new StringBuilder("Key " + element + " not found.").ToString();
+                    return "Key " + element + " not found.";
                 }
 
                 return temp;
@@ -241,7 +237,7 @@ namespace Com.HP.App.HPToolkit
             catch (System.Exception mse)
             {
                 Log.WriteLine(mse.Message);
-                return new StringBuilder("Key " + element + " not found.").ToString();
+                return "Key " + element + " not found.";
             }
         }
     }
