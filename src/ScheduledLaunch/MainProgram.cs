@@ -86,13 +86,11 @@ namespace ScheduledLaunch
         }
 
         /// <summary>
-        /// Returns whether the log file initialized; the culture is set either way. appName is read
-        /// but not used further.
+        /// Returns whether the log file initialized; the culture is set either way.
         /// </summary>
         private bool InitializeApplication()
         {
             bool rc = false;
-            String appName = System.Windows.Forms.Application.ProductName;
             _applicationName = IScheduledLaunchConstants.AppName;
 
             Log logFile = new Log(_applicationName, "log");
@@ -172,12 +170,12 @@ namespace ScheduledLaunch
             if (argsClass["f"] != null)
             {
                 _manifestFileName = argsClass["f"];
-                Log.WriteLine("Manifest file parameter: " + _manifestFileName);;
+                Log.WriteLine("Manifest file parameter: " + _manifestFileName);
             }
             else if (argsClass["F"] != null)
             {
                 _manifestFileName = argsClass["F"];
-                Log.WriteLine("Manifest file parameter: " + _manifestFileName);;
+                Log.WriteLine("Manifest file parameter: " + _manifestFileName);
             }
             
             // Test mode overrides -o entirely, so any -o value is ignored with -t.
@@ -334,8 +332,7 @@ namespace ScheduledLaunch
         //Retrieve version number
         private string RetrieveVersion()
         {
-            // Creates a throwaway ScheduledLaunch only to reach its assembly.
-            Assembly thisExe = Assembly.GetAssembly((new ScheduledLaunch()).GetType());
+            Assembly thisExe = Assembly.GetAssembly(typeof(ScheduledLaunch));
             AssemblyName name = thisExe.GetName();
             return (name.Version.ToString());
         }

@@ -97,7 +97,6 @@ namespace ScheduledLaunch
 				using (FileStream fileStream = new FileStream(_dataFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite)) {
 					XmlSerializer xmlSerializer = new XmlSerializer(typeof(ScheduledData));
 					xmlSerializer.Serialize(fileStream, _scheduledData);
-					fileStream.Close();
 				}
 				Log.WriteLine("ScheduledDataXML.SaveDataToFile(): Done with Serialize to " + _dataFileName + ".  fileStream closed.");
 			}
@@ -117,8 +116,7 @@ namespace ScheduledLaunch
 			try {
 				using (Stream xmlStream = new FileStream(_dataFileName, FileMode.Open, FileAccess.Read, FileShare.Read)) {
 					XmlSerializer deserializer = new XmlSerializer(typeof(ScheduledData));
-					_scheduledData = (ScheduledData)(deserializer.Deserialize(xmlStream));
-					xmlStream.Close();
+					_scheduledData = (ScheduledData)deserializer.Deserialize(xmlStream);
 				}
 			}
 			catch(Exception e) {

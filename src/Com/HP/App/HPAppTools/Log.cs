@@ -25,5 +25,5 @@ namespace Com.HP.App.HPAppTools
         {
             _logFile.WriteLine(msg, formatParams);
         }
-    };
+    }
 }
