@@ -68,7 +68,7 @@ namespace Com.HP.App.HPAppTools {
 				try {
 					// The FileInfo is created before writing, but Length is read after Close. It
 					// is refreshed then because it was not cached earlier.
-					FileInfo f1 = new FileInfo( _logFile );
+					FileInfo logFileInfo = new FileInfo( _logFile );
 					StreamWriter w = File.AppendText( _logFile );
 					switch ( type ) {
 						case WriteOptions.Init:
@@ -101,19 +101,19 @@ namespace Com.HP.App.HPAppTools {
 					w.Close();
 					// Rotation happens after the write, so the entry that crosses the limit ends
 					// up in the store file.
-					if ( f1.Length >= m_maxSize ) {
+					if ( logFileInfo.Length >= m_maxSize ) {
 						try {
 							// MoveTo fails if the target exists, so the old store file or folder
 							// is removed and the move retried. An error there reaches the outer
 							// catch.
-							f1.MoveTo( _logFileStore );
+							logFileInfo.MoveTo( _logFileStore );
 						} catch {
 							if ( File.Exists( _logFileStore ) ) {
 								File.Delete( _logFileStore );
 							} else if ( Directory.Exists( _logFileStore ) ) {
 								Directory.Delete( _logFileStore );
 							}
-							f1.MoveTo( _logFileStore );
+							logFileInfo.MoveTo( _logFileStore );
 						}
 					}
 				} catch ( UnauthorizedAccessException e ) {
