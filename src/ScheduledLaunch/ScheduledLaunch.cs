@@ -76,15 +76,6 @@ namespace ScheduledLaunch
         /// <summary>
         /// Constructor for ScheduledLaunch
         /// </summary>
-        public ScheduledLaunch()
-        {
-            _initialized = false;
-        }
-
-        //----------------------------------------------------------
-        /// <summary>
-        /// Constructor for ScheduledLaunch
-        /// </summary>
         public ScheduledLaunch(string registryKey, bool test)
         {
             _initialized = false;
