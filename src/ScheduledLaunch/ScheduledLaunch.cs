@@ -257,12 +257,13 @@ namespace ScheduledLaunch
             if (-1 == registryKeyLw.IndexOf("wow6432node"))
             {
                 // If the key doesn't already contain Wow6432Node, then fix it up
-                if (registryKeyLw.IndexOf("software") >= 0)
+                int softwareIndex = registryKeyLw.IndexOf("software");
+                if (softwareIndex >= 0)
                 {
 
                     StringBuilder sb = new StringBuilder(registryKeyLw);
                     // Only the first "software", the top-level key, is replaced.
-                    sb.Replace("software", "SOFTWARE\\Wow6432Node", registryKeyLw.IndexOf("software"), "software".Length);
+                    sb.Replace("software", "SOFTWARE\\Wow6432Node", softwareIndex, "software".Length);
                     registryKeyWow64 = sb.ToString();
 
                     Log.WriteLine("GetWOW64BitRegistryKey: returning modified registryKey: " + registryKeyWow64);
